@@ -328,7 +328,7 @@ namespace WindowsApplication1
             this.PreviousClipButton.TabIndex = 3;
             this.PreviousClipButton.Text = "Set Previous Clip";
             this.PreviousClipButton.UseVisualStyleBackColor = true;
-            this.PreviousClipButton.Click += new System.EventHandler(this.PreviousClipButton_Click_1);
+            this.PreviousClipButton.Click += new System.EventHandler(this.PreviousClipButton_Click);
             // 
             // Preferences
             // 
@@ -1189,7 +1189,7 @@ namespace WindowsApplication1
 
         private void UpdateNextClipHotKey()
         {
-            User32.UnregisterHotKey(this.Handle, moveUp);
+            User32.UnregisterHotKey(this.Handle, moveDown);
             User32.RegisterHotKey(this.Handle, moveDown,
                 ConvertModifierKeysToWin32ModifierKeys(NextClip.HotkeyModifiers),
                 NextClip.Hotkey);
@@ -1364,12 +1364,12 @@ namespace WindowsApplication1
 
         private void specialClipHotkeyButton_Click(object sender, EventArgs e)
         {
-
+            UpdateSpecialClipHotKey();
         }
 
         private void nextClipHotkeyButton_Click(object sender, EventArgs e)
         {
-
+            UpdateNextClipHotKey();
         }
 
         private void PreviousClipButton_Click_1(object sender, EventArgs e)

@@ -8,6 +8,8 @@ using TALDANEXInitializer;
 
 namespace TALDANEX.TALDANEXClient.TALDANEXForms
 {
+    using TALDANEXSettings = TALDANEXInitializer.TALDANEXSettings;
+
     /// <summary>
     /// Wizard page shown after a successful activation. Its text and link come from TALDANEXSettings
     /// at run time and replace the designer placeholders.

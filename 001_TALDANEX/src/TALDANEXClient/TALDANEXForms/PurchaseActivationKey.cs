@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using TALDANEX.TALDANEXClient.UIHelper;
 using TALDANEX.TALDANEXClient.ClientStorage;
 using System.Threading;
-using Common;
 
 namespace TALDANEX.TALDANEXClient.TALDANEXForms
 {

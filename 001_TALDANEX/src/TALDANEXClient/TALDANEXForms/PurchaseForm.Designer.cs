@@ -106,7 +106,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             this.ClientSize = new System.Drawing.Size(534, 228);
             this.Controls.Add(this.splcTopBottom);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.Icon = global::TALDANEX.TALDANEXClient.ClientSettings.TALDANEXResource.TALDANEXDefaultIcon;
+            this.Icon = global::TALDANEX.TALDANEXResource.TALDANEXDefaultIcon;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "PurchaseForm";

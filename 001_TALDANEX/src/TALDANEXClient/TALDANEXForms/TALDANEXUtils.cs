@@ -113,7 +113,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
         #region Internal Support methods
         internal static bool CheckLoggingValue()
         {
-            return false;
+            return GlobaDataStore.DataStore.EnableLogging;
         }
 
         internal static void SetLoggingValue(bool fEnable)

@@ -11,6 +11,8 @@ using TALDANEXInitializer;
 
 namespace TALDANEX.TALDANEXClient.TALDANEXForms
 {
+    using TALDANEXSettings = TALDANEXInitializer.TALDANEXSettings;
+
     public class TaldanexExceptionForm : System.Windows.Forms.Form
     {
         private System.Windows.Forms.Button submit;
@@ -744,8 +746,8 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             this.submit.Enabled = false;
             this.cancel.Text = "Close";
 
-            // Only an application-modal failure adds the hint about the web service port.
-            if (failureInfo.Alert == FailureInfo.AlertLevel.ApplicationModalAlert)
+            // Only a failure to reach the web service adds the hint about its port.
+            if (failureInfo.Alert == FailureInfo.AlertType.Port)
             {
                 MessageBox.Show("If the web service cannot be reached please verify that the ASP .NET development port matches the port configured in the application web reference and update as necessary.  The application will need to be restarted after the configuration change.");
             }

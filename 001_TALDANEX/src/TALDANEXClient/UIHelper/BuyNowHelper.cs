@@ -72,7 +72,7 @@ namespace TALDANEX.TALDANEXClient.UIHelper
             // PayPal payment.
             m_guidInvoice = Guid.NewGuid();
 
-            Paypal paypal = new Paypal(m_guidInvoice.ToString(), _requestedLicenseLevelPrice, form);
+            Commerce paypal = new Commerce(m_guidInvoice.ToString(), form);
             paypal.Handlepayment();
 
             Logger.Log("BuyNowHelper : Handlepayment : Completed");

@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace TALDANEX.TALDANEXClient.UIHelper
 {
+    using TALDANEXSettings = TALDANEXInitializer.TALDANEXSettings;
+
     /// <summary>
     /// Builds the payment cart URL from the settings and opens it in the default browser.
     /// </summary>

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using TALDANEX.TALDANEXClient.TALDANEXForms;
+using WebServiceStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ProductiveClip.Tests
+{
+    [CollectionDefinition("Host")]
+    public class HostCollection : ICollectionFixture<HostFixture> { }
+
+    /// <summary>
+    /// Plays the machine the program starts on: a temporary install folder named in the
+    /// registry file, the Windows-host stand-in's trace, the web service stand-in reached through
+    /// http_proxy, and Productive Clip's settings handed to the library as Program does.
+    /// </summary>
+    public class HostFixture : IDisposable
+    {
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "pc-tests-" + Guid.NewGuid().ToString("N")) + "/";
+        public readonly string RegistryFile, TraceFile, ServerData;
+        public readonly StandInServer Server;
+
+        public HostFixture()
+        {
+            Directory.CreateDirectory(Root);
+            RegistryFile = Root + "registry.txt";
+            File.WriteAllText(RegistryFile,
+                "HKLM\\SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\tProductId\tREG_SZ\t55041-007-1234567-86310\n" +
+                "HKLM\\Software\\ProductiveClip\tInstallLocation\tREG_SZ\t" + Root + "\n");
+            TraceFile = Root + "trace.txt";
+            ServerData = Root + "server";
+            File.WriteAllText(Root + "newest-version.txt", "1.0.0.0\n");
+            Environment.SetEnvironmentVariable("WINHOST_REGISTRY", RegistryFile);
+            Environment.SetEnvironmentVariable("WINHOST_TRACE", TraceFile);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Root);
+            Server = new StandInServer(0, ServerData, Root + "newest-version.txt");
+            Server.Start();
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port + "/");
+            UseSettings(new ProductiveClipTaldanexSettings());
+        }
+
+        public string DataStoreFile { get { return Root + "SharedData/DataStore.dat"; } }
+
+        /// <summary>
+        /// Hands the settings over and starts again from no data store, as on a first start.
+        /// </summary>
+        public void UseSettings(TALDANEX.TALDANEXSettings settings)
+        {
+            TALDANEXInitializer.TALDANEXSettings.Initialize(settings);
+            File.Delete(DataStoreFile);
+            GlobaDataStore.RefreshDataStore();
+        }
+
+        /// <summary>
+        /// Pumps messages until the condition holds or ten seconds pass.
+        /// </summary>
+        public static bool PumpUntil(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+        }
+    }
+}
