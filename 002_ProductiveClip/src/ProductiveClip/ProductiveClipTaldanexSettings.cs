@@ -48,7 +48,7 @@ namespace ProductiveClip
         private string m_strPurchaseCtrl_OfflineActLast = "Thank you for choosing Productive Clip. Please enter your Activation Code and your Confirmation Code in the appropriate fields below.";
 
         // Email Templates
-        private string m_strOfflineActivationRequestTemplate = "";
+        private string m_strOfflineActivationRequestTemplate = "Offline Activation Key request\r\nUnique Machine ID: {0}\r\nProduct version: {1}\r\n";
 
         // Messages
         private string m_strExceptionFormFailed = "An internal ProductName error caused the exception form to fail creation. Please, submit this error to email@email.com.";

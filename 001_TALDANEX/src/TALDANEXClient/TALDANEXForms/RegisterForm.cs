@@ -1,9 +1,5 @@
-using System;
-using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 
-using TALDANEX.TALDANEXClient.ClientStorage;
 using TALDANEX.TALDANEXClient.UIHelper;
 
 namespace TALDANEX.TALDANEXClient.TALDANEXForms
@@ -12,71 +8,13 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
     /// Sends the user's name, address and contact details to the web service. A registration the
     /// server accepts marks the user as registered in the data store.
     /// </summary>
-    public class RegisterForm : Form
+    public class RegisterForm : SubmitInfoForm
     {
-        private System.ComponentModel.IContainer components;
-        private SplitContainer splcTBsmall;
-        private Label lblTitle;
-        private Label statusText;
         private TextBox firstName, lastName, email, phone, address, city, state, zipCode;
-        private Button submit;
-        private Button cancel;
-        private ErrorProvider errorProvider;
-        private DataStore dataStore;
-        private Serverprocessing sp;
-        private bool _closing = false;
 
         public RegisterForm()
+            : base(TALDANEXInitializer.TALDANEXSettings.RegisterForm_Header, TALDANEXInitializer.TALDANEXSettings.RegisterForm_Title)
         {
-            InitializeComponent();
-            ChangeComponent();
-
-            dataStore = new DataStore(this);
-            if (dataStore == null)
-                throw new DataStoreAppConfigException("You Cannot use this form until a valid datastore has been received from the web service.");
-        }
-
-        private void ChangeComponent()
-        {
-            this.splcTBsmall.Panel1.BackgroundImage = TALDANEXInitializer.TALDANEXSettings.DialogBackgroundTopSmall;
-            this.Icon = TALDANEXInitializer.TALDANEXSettings.DialogIcon;
-            this.Text = TALDANEXInitializer.TALDANEXSettings.RegisterForm_Header;
-            this.lblTitle.Text = TALDANEXInitializer.TALDANEXSettings.RegisterForm_Title;
-        }
-
-        #region Designer generated code
-
-        private void InitializeComponent()
-        {
-            this.components = new System.ComponentModel.Container();
-            this.splcTBsmall = new SplitContainer();
-            this.lblTitle = new Label();
-            this.statusText = new Label();
-            this.submit = new Button();
-            this.cancel = new Button();
-            this.errorProvider = new ErrorProvider(this.components);
-            this.splcTBsmall.SuspendLayout();
-            this.SuspendLayout();
-
-            this.splcTBsmall.BackColor = Color.DimGray;
-            this.splcTBsmall.Dock = DockStyle.Fill;
-            this.splcTBsmall.FixedPanel = FixedPanel.Panel2;
-            this.splcTBsmall.IsSplitterFixed = true;
-            this.splcTBsmall.Orientation = Orientation.Horizontal;
-            this.splcTBsmall.Size = new Size(534, 260);
-            this.splcTBsmall.SplitterDistance = 219;
-            this.splcTBsmall.SplitterWidth = 1;
-            this.splcTBsmall.Panel1.BackColor = Color.LightGray;
-            this.splcTBsmall.Panel2.BackgroundImage = global::TALDANEX.Properties.Resources.tsbg_bottom_large;
-            this.splcTBsmall.Panel2.Controls.Add(this.submit);
-            this.splcTBsmall.Panel2.Controls.Add(this.cancel);
-
-            this.lblTitle.AutoSize = true;
-            this.lblTitle.BackColor = Color.Transparent;
-            this.lblTitle.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Bold);
-            this.lblTitle.Location = new Point(12, 12);
-            this.splcTBsmall.Panel1.Controls.Add(this.lblTitle);
-
             this.firstName = AddField("First name:", "firstName", 0, 0);
             this.lastName = AddField("Last name:", "lastName", 1, 0);
             this.email = AddField("Email:", "email", 0, 1);
@@ -85,72 +23,9 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             this.city = AddField("City:", "city", 1, 2);
             this.state = AddField("State:", "state", 0, 3);
             this.zipCode = AddField("Zip code:", "zipCode", 1, 3);
-
-            this.statusText.BackColor = Color.Transparent;
-            this.statusText.Location = new Point(12, 165);
-            this.statusText.Name = "statusText";
-            this.statusText.Size = new Size(510, 45);
-            this.splcTBsmall.Panel1.Controls.Add(this.statusText);
-
-            this.submit.BackColor = SystemColors.Control;
-            this.submit.Location = new Point(316, 9);
-            this.submit.Name = "submit";
-            this.submit.Size = new Size(100, 23);
-            this.submit.Text = "Submit";
-            this.submit.Click += new EventHandler(this.submit_Click);
-
-            this.cancel.BackColor = SystemColors.Control;
-            this.cancel.Location = new Point(422, 9);
-            this.cancel.Name = "cancel";
-            this.cancel.Size = new Size(100, 23);
-            this.cancel.Text = "Cancel";
-            this.cancel.Click += new EventHandler(this.cancel_Click);
-
-            this.ClientSize = new Size(534, 260);
-            this.Controls.Add(this.splcTBsmall);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.FormClosing += new FormClosingEventHandler(this.RegisterForm_FormClosing);
-            this.splcTBsmall.ResumeLayout(false);
-            this.ResumeLayout(false);
         }
 
-        /// <summary>
-        /// Places a caption and its text box in one of the top panel's two columns.
-        /// </summary>
-        private TextBox AddField(string caption, string name, int column, int row)
-        {
-            Label label = new Label();
-            label.AutoSize = true;
-            label.BackColor = Color.Transparent;
-            label.Location = new Point(12 + column * 262, 53 + row * 28);
-            label.Text = caption;
-            TextBox textBox = new TextBox();
-            textBox.Location = new Point(90 + column * 262, 50 + row * 28);
-            textBox.Name = name;
-            textBox.Size = new Size(160, 20);
-            this.splcTBsmall.Panel1.Controls.Add(label);
-            this.splcTBsmall.Panel1.Controls.Add(textBox);
-            return textBox;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
-        #endregion
-
-        private void cancel_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
-
-        private void submit_Click(object sender, EventArgs e)
+        protected override Serverprocessing CreateRequest()
         {
             // The names and the email are required. Every field is checked, so all the error
             // icons show at once.
@@ -158,53 +33,16 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             valid &= FormValidator.Fieldisvalid(errorProvider, lastName, "Please enter your last name.", FormValidator.Hastextvalidator);
             valid &= FormValidator.Fieldisvalid(errorProvider, email, "Please enter a valid email address.", FormValidator.Isemailvalidator);
             if (!valid)
-                return;
+                return null;
 
-            this.submit.Enabled = false;
-            this.statusText.Text = "Your registration is being submitted.  This may take a few moments.";
-
-            // The info is read from the controls here, on the UI thread; only the web call runs
-            // on the worker thread.
-            RegisterInfo registerInfo = new RegisterInfo(TALDANEXInitializer.TALDANEXSettings.ProductName, dataStore.GetLicenseLevel.LicenseLevel,
+            return new Serverprocessing(new RegisterInfo(TALDANEXInitializer.TALDANEXSettings.ProductName, dataStore.GetLicenseLevel.LicenseLevel,
                 email.Text, firstName.Text, lastName.Text, TALDANEXInitializer.TALDANEXSettings.DevToken,
-                address.Text, city.Text, state.Text, zipCode.Text, phone.Text, dataStore.UniqueMachineID, this);
-            sp = new Serverprocessing(registerInfo);
-            sp.ProcessingcompleteIntResult += new EventHandler<ProcessingCompletedEventIntResult>(this.RegisterForm_ProcessingComplete);
-            sp.Processingfailed += new EventHandler<ProcessingFailedEvent>(this.RegisterForm_ProcessingFailed);
-            new Thread(new ThreadStart(sp.HandleRegister)).Start();
+                address.Text, city.Text, state.Text, zipCode.Text, phone.Text, dataStore.UniqueMachineID, this));
         }
 
-        private void RegisterForm_ProcessingComplete(object sender, ProcessingCompletedEventIntResult e)
+        protected override void Send(Serverprocessing request)
         {
-            // Results that arrive after the form started closing are dropped.
-            if (!_closing && e.FormReference.IsHandleCreated)
-                e.FormReference.Invoke(new MarshallThisFuncStringInt(this.SetRegisterProcessingComplete), new object[] { e.Message, e.Result });
-        }
-
-        private void RegisterForm_ProcessingFailed(object sender, ProcessingFailedEvent e)
-        {
-            if (!_closing && e.FormReference.IsHandleCreated)
-                e.FormReference.Invoke(new MarshallThisFuncFailureInfo(this.SetRegisterProcessingFailed), new object[] { e.FailureInformation });
-        }
-
-        private void SetRegisterProcessingComplete(string message, int registrationID)
-        {
-            // Submit stays disabled so the registration cannot be sent twice.
-            this.statusText.Text = message;
-            this.submit.Enabled = false;
-            this.cancel.Text = "Close";
-        }
-
-        private void SetRegisterProcessingFailed(FailureInfo failureInfo)
-        {
-            SetRegisterProcessingComplete(failureInfo.Message, 0);
-        }
-
-        private void RegisterForm_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            _closing = true;
-            if (sp != null)
-                sp.Cancelprocessing();
+            request.HandleRegister();
         }
     }
 }
