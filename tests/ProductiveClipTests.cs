@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TALDANEX.TALDANEXClient.TALDANEXForms;
 using WindowsApplication1;
@@ -25,6 +26,12 @@ namespace ProductiveClip.Tests
         {
             m_fixture = fixture;
         }
+
+        /// <summary>
+        /// The Windows-host stand-in calls the keyboard hook as Windows does when a key is released.
+        /// </summary>
+        [DllImport("user32.dll")]
+        static extern int winhost_keyup(int vkCode, int flags);
 
         static T Field<T>(Form1 form, string name)
         {
@@ -132,6 +139,13 @@ namespace ProductiveClip.Tests
 
                 Hotkey(form, "moveDown");
                 Assert.Equal("second the", Clipboard.GetText());
+
+                // Releasing a hotkey's key keeps the preview; releasing any other key hides it.
+                Form preview = Field<Form>(form, "m_pft");
+                winhost_keyup((int)Keys.Down, 0);
+                Assert.True(preview.Visible);
+                winhost_keyup((int)Keys.A, 0);
+                Assert.False(preview.Visible);
 
                 Field<RichTextBox>(form, "specialPasteText").Text = "quick";
                 Hotkey(form, "moveRight");
