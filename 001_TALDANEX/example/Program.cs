@@ -14,6 +14,12 @@ namespace TALDANEXExample
         [STAThread]
         static void Main(string[] args)
         {
+            // An exception in an event handler, such as a web page that cannot be opened here, is
+            // shown and the program goes on, as with Windows' own exception dialog.
+            Application.ThreadException += delegate (object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                MessageBox.Show(e.Exception.Message, "TALDANEX Example");
+            };
             TALDANEXInitializer.TALDANEXSettings.Initialize(new ProductiveClip.ProductiveClipTaldanexSettings());
             if (TALDANEXUtils.DoCheckForExpiration())
                 return;

@@ -16,6 +16,12 @@ namespace ProductiveClip
         static void Main()
         {
             Application.EnableVisualStyles();
+            // An exception in an event handler, such as a web page that cannot be opened here, is
+            // shown and the program goes on, as with Windows' own exception dialog.
+            Application.ThreadException += delegate (object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                MessageBox.Show(e.Exception.Message, "Productive Clip");
+            };
             TALDANEXInitializer.TALDANEXSettings.Initialize(new ProductiveClipTaldanexSettings());
             if (TALDANEXUtils.DoCheckForExpiration())
             {
