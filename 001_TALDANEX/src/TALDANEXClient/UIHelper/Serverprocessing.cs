@@ -58,6 +58,7 @@ namespace TALDANEX.TALDANEXClient.UIHelper
                 DataStore dataStore = new DataStore(m_form);
                 int maxPoll = m_buyNowInfo.IsProductKey ? dataStore.ActivateNowMaxNumPoll : dataStore.BuyNowMaxNumPoll;
                 DateTime abortTime = DateTime.Now.AddMilliseconds(dataStore.AbortTimerLength);
+                string machineID = dataStore.UniqueMachineID;
                 string message = "The activation key could not be retrieved.";
                 for (int poll = 0; poll < maxPoll; poll++)
                 {
@@ -71,7 +72,7 @@ namespace TALDANEX.TALDANEXClient.UIHelper
                     }
                     Logger.Log("Serverprocessing : HandleBuyNow : Poll " + (poll + 1).ToString());
                     string key = m_service.GetRegistrationKey(dataStore.Devtoken, TALDANEXInitializer.TALDANEXSettings.ProductGuid,
-                        m_buyNowInfo.Invoice, m_buyNowInfo.LicenseLevel, dataStore.UniqueMachineID, m_buyNowInfo.IsProductKey, out message);
+                        m_buyNowInfo.Invoice, m_buyNowInfo.LicenseLevel, machineID, m_buyNowInfo.IsProductKey, out message);
                     if (!string.IsNullOrEmpty(key))
                     {
                         if (dataStore.SetRegistrationKey(key, m_buyNowInfo.LicenseLevel))
