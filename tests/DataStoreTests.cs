@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -54,21 +53,8 @@ namespace ProductiveClip.Tests
             Assert.Equal(ProductState.ExpiredNoDataStore, GlobaDataStore.DataStore.GetProductState);
 
             // The trial-expired dialog is answered with Cancel, so nothing is bought.
-            EventHandler closeDialog = delegate
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                    if (form is TrialExpiredForm)
-                        form.DialogResult = DialogResult.Cancel;
-            };
-            Application.Idle += closeDialog;
-            try
-            {
-                Assert.True(TALDANEXUtils.DoCheckForExpiration());
-            }
-            finally
-            {
-                Application.Idle -= closeDialog;
-            }
+            HostFixture.Answering(dialog => dialog.DialogResult = DialogResult.Cancel,
+                () => Assert.True(TALDANEXUtils.DoCheckForExpiration()));
 
             SetStartDate(DateTime.UtcNow.AddDays(-30));
             Assert.Equal(ProductState.NoDataStore, GlobaDataStore.DataStore.GetProductState);

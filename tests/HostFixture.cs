@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using TALDANEX.TALDANEXClient.TALDANEXForms;
 using WebServiceStandIn;
@@ -66,6 +67,28 @@ namespace ProductiveClip.Tests
                 System.Threading.Thread.Sleep(20);
             }
             return condition();
+        }
+
+        /// <summary>
+        /// Runs show, handing every modal dialog it opens on this thread to answer, as a user
+        /// would answer it.
+        /// </summary>
+        public static void Answering(Action<Form> answer, Action show)
+        {
+            EventHandler onIdle = delegate
+            {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                    answer(dialog);
+            };
+            Application.Idle += onIdle;
+            try
+            {
+                show();
+            }
+            finally
+            {
+                Application.Idle -= onIdle;
+            }
         }
 
         public void Dispose()

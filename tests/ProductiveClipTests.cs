@@ -158,6 +158,57 @@ namespace ProductiveClip.Tests
         }
 
         [Fact]
+        public void ANewPreviewFontSizesTheRichTextPreview()
+        {
+            Form1 form = Start(true);
+            try
+            {
+                DataObject rich = new DataObject();
+                rich.SetData(DataFormats.Rtf, @"{\rtf1\ansi\fs24 rich}");
+                rich.SetData(DataFormats.Text, "rich");
+                Clipboard.SetDataObject(rich, true);
+                Send(form, WM_DRAWCLIPBOARD, 0);
+                Copy(form, "plain");
+                Copy(form, "newest");
+
+                Field<FontDialog>(form, "fontDialog1").Font = new Font(FontFamily.GenericSerif, 20f);
+                Field<TabControl>(form, "TabGroup").SelectedTab = Field<TabPage>(form, "Preferences");
+                HostFixture.Answering(dialog => dialog.AcceptButton.PerformClick(), Field<Button>(form, "button2").PerformClick);
+                // The preview window is shown first with the plain clip, then with the rich one.
+                Hotkey(form, "moveUp");
+                Hotkey(form, "moveUp");
+
+                RichTextBox preview = (RichTextBox)Field<Form>(form, "m_pft").Controls[0];
+                preview.SelectAll();
+                Assert.Equal("rich", preview.Text);
+                Assert.Equal(20f, preview.SelectionFont.Size);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void RunAtStartupWritesAndRemovesTheShortcut()
+        {
+            string shortcut = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Startup), "Productive Clip.url");
+            Form1 form = Start(true);
+            try
+            {
+                CheckBox box = Field<CheckBox>(form, "checkbox1");
+                box.Checked = true;
+                Assert.Contains("URL=file://", File.ReadAllText(shortcut));
+                box.Checked = false;
+                Assert.False(File.Exists(shortcut));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void HotkeyButtonsRegisterTheirOwnHotkeys()
         {
             Form1 form = Start(true);

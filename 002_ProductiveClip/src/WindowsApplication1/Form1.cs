@@ -1007,9 +1007,9 @@ namespace WindowsApplication1
                         m_pfi.Hide();
                     }
                     // Preview RTF is resized to the preview font size rounded to the nearest
-                    // point, e.g. 10.25 becomes 10 and 10.5 becomes 11.
+                    // point, e.g. 10.25 becomes 10 and 10.5 becomes 11, given in RTF half points.
                     m_pft.ShowText(DoSearchReplace(t.GetSizedRtf( 
-                        (int)(m_pft.Font.Size + 0.5))));
+                        2 * (int)(m_pft.Font.Size + 0.5))));
 
                     m_pft.ShowWindow();
                 }
