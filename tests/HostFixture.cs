@@ -70,6 +70,22 @@ namespace ProductiveClip.Tests
         }
 
         /// <summary>
+        /// Fills the named text boxes, clicks Submit and returns the status once the server has
+        /// answered; it stays empty when the form refuses to send.
+        /// </summary>
+        public static string Submit(Form form, params string[] nameValues)
+        {
+            form.Show();
+            for (int i = 0; i < nameValues.Length; i += 2)
+                form.Controls.Find(nameValues[i], true)[0].Text = nameValues[i + 1];
+            ((Button)form.Controls.Find("submit", true)[0]).PerformClick();
+            Control status = form.Controls.Find("statusText", true)[0];
+            Assert.True(HostFixture.PumpUntil(() => !status.Text.Contains("being submitted")));
+            form.Close();
+            return status.Text;
+        }
+
+        /// <summary>
         /// Runs show, handing every modal dialog it opens on this thread to answer, as a user
         /// would answer it.
         /// </summary>

@@ -21,22 +21,6 @@ namespace ProductiveClip.Tests
         }
 
         /// <summary>
-        /// Fills the named text boxes, clicks Submit and returns the status once the server has
-        /// answered; it stays empty when the form refuses to send.
-        /// </summary>
-        private static string Submit(Form form, params string[] nameValues)
-        {
-            form.Show();
-            for (int i = 0; i < nameValues.Length; i += 2)
-                form.Controls.Find(nameValues[i], true)[0].Text = nameValues[i + 1];
-            ((Button)form.Controls.Find("submit", true)[0]).PerformClick();
-            Control status = form.Controls.Find("statusText", true)[0];
-            Assert.True(HostFixture.PumpUntil(() => !status.Text.Contains("being submitted")));
-            form.Close();
-            return status.Text;
-        }
-
-        /// <summary>
         /// The stand-in's files of one kind, named 1.txt, 2.txt and so on.
         /// </summary>
         private string[] Stored(string kind)
@@ -54,9 +38,9 @@ namespace ProductiveClip.Tests
         public void ABlankRequiredFieldOrAnEmailWithoutAtSendsNothing()
         {
             int registrations = Stored("registrations").Length, feedback = Stored("feedback").Length;
-            Assert.Equal("", Submit(new RegisterForm(), "firstName", "Ada", "lastName", " ", "email", "ada@example.org"));
-            Assert.Equal("", Submit(new RegisterForm(), "firstName", "Ada", "lastName", "Lovelace", "email", "ada.example.org"));
-            Assert.Equal("", Submit(new FeedbackForm(), "firstName", "Ada", "lastName", "Lovelace", "email", "ada@example.org"));
+            Assert.Equal("", HostFixture.Submit(new RegisterForm(), "firstName", "Ada", "lastName", " ", "email", "ada@example.org"));
+            Assert.Equal("", HostFixture.Submit(new RegisterForm(), "firstName", "Ada", "lastName", "Lovelace", "email", "ada.example.org"));
+            Assert.Equal("", HostFixture.Submit(new FeedbackForm(), "firstName", "Ada", "lastName", "Lovelace", "email", "ada@example.org"));
             Assert.Equal(registrations, Stored("registrations").Length);
             Assert.Equal(feedback, Stored("feedback").Length);
         }
@@ -65,7 +49,7 @@ namespace ProductiveClip.Tests
         public void AValidRegistrationAndFeedbackReachTheServer()
         {
             Assert.False(new DataStore(new Form()).UserRegistered);
-            Assert.Contains("Registration", Submit(new RegisterForm(), "firstName", "Ada", "lastName", "Lovelace",
+            Assert.Contains("Registration", HostFixture.Submit(new RegisterForm(), "firstName", "Ada", "lastName", "Lovelace",
                 "email", "ada@example.org", "city", "London", "zipCode", "W1"));
             string registration = Newest("registrations");
             Assert.Contains("lastName: Lovelace", registration);
@@ -73,7 +57,7 @@ namespace ProductiveClip.Tests
             Assert.Contains("productName: Productive Clip", registration);
             Assert.True(new DataStore(new Form()).UserRegistered);
 
-            Assert.Contains("Feedback", Submit(new FeedbackForm(), "firstName", "Ada", "lastName", "Lovelace",
+            Assert.Contains("Feedback", HostFixture.Submit(new FeedbackForm(), "firstName", "Ada", "lastName", "Lovelace",
                 "email", "ada@example.org", "description", "More clips, please."));
             string feedback = Newest("feedback");
             Assert.Contains("email: ada@example.org", feedback);

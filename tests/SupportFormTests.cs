@@ -86,14 +86,10 @@ namespace ProductiveClip.Tests
             {
                 form = new TaldanexExceptionForm(ex, "");
             }
-            form.Show();
-            ((Button)form.Controls.Find("submit", true)[0]).PerformClick();
-            Control status = form.Controls.Find("statusText", true)[0];
-            Assert.True(HostFixture.PumpUntil(() => !status.Text.Contains("being submitted")));
-            form.Close();
+            string status = HostFixture.Submit(form);
 
             int id = Directory.GetFiles(Path.Combine(m_host.ServerData, "exceptions")).Length;
-            Assert.Equal("Error report " + id + " was received.", status.Text);
+            Assert.Equal("Error report " + id + " was received.", status);
             Assert.Contains("A test failed on purpose.", File.ReadAllText(Path.Combine(m_host.ServerData, "exceptions", id + ".txt")));
         }
     }
