@@ -1,11 +1,9 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using TALDANEX.TALDANEXClient.ClientStorage;
 using TALDANEX.TALDANEXClient.TALDANEXForms;
-using TALDANEX.TaldanexWebService;
 using Xunit;
 using DataStore = TALDANEX.TALDANEXClient.ClientStorage.DataStore;
 
@@ -30,11 +28,7 @@ namespace ProductiveClip.Tests
         /// </summary>
         private static void SetStartDate(DateTime startDate)
         {
-            DataStore dataStore = new DataStore(new Form());
-            ClientAppConfig config = (ClientAppConfig)typeof(DataStore).GetField("m_storage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dataStore);
-            config.DataStoreSettings.StartDate = startDate;
-            typeof(DataStore).GetMethod("WriteDataToIsolatedStorage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dataStore, null);
-            GlobaDataStore.RefreshDataStore();
+            HostFixture.ChangeStore(config => config.DataStoreSettings.StartDate = startDate);
         }
 
         [Fact]

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using TALDANEX.TALDANEXClient.TALDANEXForms;
+using TALDANEX.TaldanexWebService;
 using WebServiceStandIn;
 using Xunit;
+using DataStore = TALDANEX.TALDANEXClient.ClientStorage.DataStore;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -52,6 +55,18 @@ namespace ProductiveClip.Tests
         {
             TALDANEXInitializer.TALDANEXSettings.Initialize(settings);
             File.Delete(DataStoreFile);
+            GlobaDataStore.RefreshDataStore();
+        }
+
+        /// <summary>
+        /// Changes the stored data store and saves it, as time passing or the server's answer
+        /// would.
+        /// </summary>
+        public static void ChangeStore(Action<ClientAppConfig> change)
+        {
+            DataStore dataStore = new DataStore(new Form());
+            change((ClientAppConfig)typeof(DataStore).GetField("m_storage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dataStore));
+            typeof(DataStore).GetMethod("WriteDataToIsolatedStorage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dataStore, null);
             GlobaDataStore.RefreshDataStore();
         }
 

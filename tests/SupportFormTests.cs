@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -77,20 +78,29 @@ namespace ProductiveClip.Tests
         [Fact]
         public void ASubmittedErrorReportShowsTheServersId()
         {
-            TaldanexExceptionForm form;
-            try
+            TaldanexExceptionForm Report()
             {
-                throw new InvalidOperationException("A test failed on purpose.");
+                try
+                {
+                    throw new InvalidOperationException("A test failed on purpose.");
+                }
+                catch (Exception ex)
+                {
+                    return new TaldanexExceptionForm(ex, "");
+                }
             }
-            catch (Exception ex)
-            {
-                form = new TaldanexExceptionForm(ex, "");
-            }
-            string status = HostFixture.Submit(form);
+            string status = HostFixture.Submit(Report());
 
             int id = Directory.GetFiles(Path.Combine(m_host.ServerData, "exceptions")).Length;
             Assert.Equal("Error report " + id + " was received.", status);
             Assert.Contains("A test failed on purpose.", File.ReadAllText(Path.Combine(m_host.ServerData, "exceptions", id + ".txt")));
+
+            // Without payment settings the report is shown in a message box, and the form closes
+            // as soon as it is shown.
+            HostFixture.ChangeStore(config => config.PaymentSettings = null);
+            List<Form> answered = new List<Form>();
+            HostFixture.Answering(dialog => { answered.Add(dialog); dialog.Close(); }, () => Report().ShowDialog());
+            Assert.IsNotType<TaldanexExceptionForm>(Assert.Single(answered));
         }
     }
 }

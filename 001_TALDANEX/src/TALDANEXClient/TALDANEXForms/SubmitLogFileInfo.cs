@@ -166,7 +166,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
         /// <param name="logID">Identifies which log file was uploaded.</param>
         private void SetSubmitLogFileProcessingComplete(string message, int logID) {
             progressBar1.PerformStep();
-            statusText.Text = Convert.ToString(_fs.Length - _fs.Position) + " Bytes of " + _fs.Length.ToString() + " Bytes";
+            statusText.Text = Convert.ToString(_fs.Length - _fsPosition) + " Bytes of " + _fs.Length.ToString() + " Bytes";
 
             // It can be passed as zero on the first loop!!!
             if (_logID == 0) {
@@ -202,6 +202,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
             displayText.Text = failure.Message;
             Graphics g = CreateGraphics();
             SizeF sizeF = g.MeasureString(displayText.Text, displayText.Font, displayText.Width);
+            g.Dispose();
             // Grows the label so a longer failure message wraps within its width.
             displayText.Height = (int)sizeF.Height;
 

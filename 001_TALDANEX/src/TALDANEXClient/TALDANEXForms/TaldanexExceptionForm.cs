@@ -80,6 +80,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             if (_logFilePath != "")
             {
                 uploadLogFile.Visible = true;
+                enableLogging.Visible = true;
                 // Setting Checked raises CheckedChanged only when the value changes. The handlers
                 // then write the same value back to the data store, and enableLogging also calls
                 // TALDANEXUtils.SetLoggingValue.
@@ -195,16 +196,19 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
                 throw e;
             }
 
-            // Without payment settings the report text is shown in a plain message box.
+            // Without payment settings the report text is shown in a plain message box, and the
+            // form closes as soon as it is shown. Closing it here, before it has a window, would
+            // dispose it, and the caller's ShowDialog would throw.
             if (dataStore.PaymentSettings == null)
             {
                 System.Windows.Forms.MessageBox.Show(temp);
-                Close();
+                Load += delegate { Close(); };
             }
 
             if (_logFilePath != "")
             {
                 uploadLogFile.Visible = true;
+                enableLogging.Visible = true;
                 uploadLogFile.Checked = dataStore.UploadLogFile;
                 enableLogging.Checked = dataStore.EnableLogging;
             }
@@ -471,6 +475,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             // Height is measured with text wrapped at 300 pixels, then the label is centred in its
             // panel.
             SizeF s = g.MeasureString(statusText.Text, this.statusText.Font, 300);
+            g.Dispose();
             this.statusText.Width = this.statusText.Parent.Width - 100;
             this.statusText.Height = Convert.ToInt32(s.Height);
             this.statusText.Location = new Point(TALDANEXUtils.CenterChildHorizontal(statusText), TALDANEXUtils.CenterChildVertical(statusText));
@@ -616,10 +621,10 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
                                     TALDANEXClient.UIHelper.MarshallThisFunc dynPerformStep = new TALDANEXClient.UIHelper.MarshallThisFunc(this.ProgressMeterPerformStep);
                                     this.Invoke(dynPerformStep);
 
-                                    // Position is the end of the chunk just read. For the
-                                    // 70000-byte file this shows 0, then 32768, then 65536 over
-                                    // the total.
-                                    string progressMessage = Convert.ToString(logStream.Length - logStream.Position) + " / " + logStream.Length.ToString() + " Bytes";
+                                    // length is where the chunk just sent starts, so this counts
+                                    // the bytes sent. For the 70000-byte file it shows 32768, then
+                                    // 65536, then 70000 over the total.
+                                    string progressMessage = Convert.ToString(logStream.Length - length) + " / " + logStream.Length.ToString() + " Bytes";
                                     TALDANEXClient.UIHelper.MarshallThisFuncString dynUpdateLabel = new TALDANEXClient.UIHelper.MarshallThisFuncString(this.UpdateProgressLabel);
                                     this.Invoke(dynUpdateLabel, new object[] { progressMessage });
                                 }
@@ -709,6 +714,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             Graphics g = this.CreateGraphics();
 
             SizeF s = g.MeasureString(statusText.Text, this.statusText.Font, 300);
+            g.Dispose();
             this.statusText.Height = Convert.ToInt32(s.Height);
             this.statusText.Location = new Point(TALDANEXUtils.CenterChildHorizontal(statusText), TALDANEXUtils.CenterChildVertical(statusText));
 
@@ -737,6 +743,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             Graphics g = this.CreateGraphics();
 
             SizeF s = g.MeasureString(statusText.Text, this.statusText.Font, 300);
+            g.Dispose();
             // The failure text gets 50 pixels beyond its measured height.
             this.statusText.Height = Convert.ToInt32(s.Height) + 50;
             this.statusText.Location = new Point(TALDANEXUtils.CenterChildHorizontal(statusText), TALDANEXUtils.CenterChildVertical(statusText));

@@ -49,6 +49,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             // wraps and the label grows to fit it.
             Graphics g = CreateGraphics();
             System.Drawing.SizeF area = g.MeasureString(upgradeMessage.Text, upgradeMessage.Font, 300);
+            g.Dispose();
             upgradeMessage.Height = Convert.ToInt32(area.Height);
 
             // Without a URL, the link and its caption are hidden.
@@ -77,6 +78,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
 
             Graphics g = CreateGraphics();
             System.Drawing.SizeF area = g.MeasureString(upgradeMessage.Text, upgradeMessage.Font, 300);
+            g.Dispose();
             upgradeMessage.Height = Convert.ToInt32(area.Height);
             // Critical updates cannot be postponed or skipped.
             if(productVersion.IsCritical)
@@ -114,7 +116,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             string startparam = newVersionURL;
             if (startparam != null)
             {
-                if (!startparam.StartsWith("http://"))
+                if (!startparam.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !startparam.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                 {
                     startparam = "http://" + startparam;
                 }
@@ -127,7 +129,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             string startparam = newVersionURL;
             if (startparam != null)
             {
-                if (!startparam.StartsWith("http://"))
+                if (!startparam.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !startparam.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                 {
                     startparam = "http://" + startparam;
                 }

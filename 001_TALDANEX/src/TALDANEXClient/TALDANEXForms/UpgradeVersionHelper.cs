@@ -54,7 +54,10 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
         #region Private Methods
         void UpgradeVersion_ProccessingComplete(object sender, ProcessingCompletedEventUpgradeVersion e)
         {
-            ClientStorage.DataStore datastore = new ClientStorage.DataStore(new Form());
+            // The data store uses its form only while it reads the stored data.
+            Form dataStoreForm = new Form();
+            ClientStorage.DataStore datastore = new ClientStorage.DataStore(dataStoreForm);
+            dataStoreForm.Dispose();
 
             if (e.VersionInfo.NewVersion == null)
             {
@@ -62,6 +65,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
                 {
                     UpgradeVersion up_version = new UpgradeVersion(false, false, false, "There are no updates available.", "", "", "");
                     up_version.ShowDialog();
+                    up_version.Dispose();
                 }
             }
             else
@@ -70,6 +74,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
                 {
                     UpgradeVersion up_version = new UpgradeVersion(e.VersionInfo);
                     up_version.ShowDialog();
+                    up_version.Dispose();
                 }
                 else
                 {
@@ -93,6 +98,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             {
                 UpgradeVersion up_version = new UpgradeVersion(false, false, false, "There was an error checking for updates.", "", "", "");
                 up_version.ShowDialog();
+                up_version.Dispose();
             }
         }
         #endregion
