@@ -824,6 +824,11 @@ namespace WindowsApplication1
                 {
                     file.Close();
                 }
+
+                if (filePreferences != null)
+                {
+                    filePreferences.Close();
+                }
             }
         }
 
@@ -1112,8 +1117,9 @@ namespace WindowsApplication1
 
                 XmlWriter writer = XmlWriter.Create(sb);
                 ser.Serialize(writer, o);
+                writer.Close();
 
-                String XmlizedString = ser.ToString();
+                String XmlizedString = sb.ToString();
 
                 // create a text writer 
                 TextWriter writer2;
@@ -1131,6 +1137,7 @@ namespace WindowsApplication1
             }
             catch (Exception e)
             {
+                throw;
             }
 
         }
