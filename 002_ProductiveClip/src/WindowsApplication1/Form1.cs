@@ -115,14 +115,14 @@ namespace WindowsApplication1
 
             // The delegate is kept in a field so it stays reachable for as long as the native hook
             // holds a pointer to it.
-            MouseHookProcedure = new HookProc(HookCallback);
+            KeyboardHookProcedure = new HookProc(HookCallback);
             IntPtr hInstance = User32.LoadLibrary("User32");
             
             // The low-level keyboard hook is global; the last argument 0 means it is not tied to
             // one thread.
             hHook = User32.SetWindowsHookEx(
                 WH_KEYBOARD_LL,
-                MouseHookProcedure,
+                KeyboardHookProcedure,
                 hInstance,
                 0);
             if (hHook == 0)
@@ -271,7 +271,7 @@ namespace WindowsApplication1
             this.btnSuggestion.TabIndex = 10;
             this.btnSuggestion.Text = "Provide a suggestion";
             this.btnSuggestion.UseVisualStyleBackColor = true;
-            this.btnSuggestion.Click += new System.EventHandler(this.button4_Click);
+            this.btnSuggestion.Click += new System.EventHandler(this.btnSuggestion_Click);
             // 
             // btnHelp
             // 
@@ -281,7 +281,7 @@ namespace WindowsApplication1
             this.btnHelp.TabIndex = 9;
             this.btnHelp.Text = "Help";
             this.btnHelp.UseVisualStyleBackColor = true;
-            this.btnHelp.Click += new System.EventHandler(this.button3_Click);
+            this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
             // 
             // groupBox1
             // 
@@ -550,7 +550,7 @@ namespace WindowsApplication1
             this.btnRegister.TabIndex = 11;
             this.btnRegister.Text = "Register";
             this.btnRegister.UseVisualStyleBackColor = true;
-            this.btnRegister.Click += new System.EventHandler(this.button5_Click);
+            this.btnRegister.Click += new System.EventHandler(this.btnRegister_Click);
             // 
             // NextClip
             // 
@@ -593,7 +593,7 @@ namespace WindowsApplication1
             this.btnBuyNow.TabIndex = 7;
             this.btnBuyNow.Text = "Buy Now";
             this.btnBuyNow.UseVisualStyleBackColor = true;
-            this.btnBuyNow.Click += new System.EventHandler(this.button1_Click_1);
+            this.btnBuyNow.Click += new System.EventHandler(this.btnBuyNow_Click);
             // 
             // Form1
             // 
@@ -1318,7 +1318,7 @@ namespace WindowsApplication1
             }
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void btnBuyNow_Click(object sender, EventArgs e)
         {
             try
             {
@@ -1332,7 +1332,7 @@ namespace WindowsApplication1
 
         #region Key Listening control
 
-        private HookProc MouseHookProcedure;
+        private HookProc KeyboardHookProcedure;
 
         private int HookCallback(int nCode, IntPtr wParam, IntPtr lParam)
         {
@@ -1399,17 +1399,17 @@ namespace WindowsApplication1
 
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void btnSuggestion_Click(object sender, EventArgs e)
         {
             TALDANEX.TALDANEXClient.TALDANEXForms.TALDANEXUtils.ShowFeedbackForm();
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void btnHelp_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://clipvendor.example/screenshots.html");
         }
 
-        private void button5_Click(object sender, EventArgs e)
+        private void btnRegister_Click(object sender, EventArgs e)
         {
             TALDANEX.TALDANEXClient.TALDANEXForms.TALDANEXUtils.ShowRegisterForm();
         }
