@@ -792,8 +792,7 @@ namespace WindowsApplication1
                 {
                     filePreferences = System.IO.File.OpenRead(m_filePreferences);
                     BinaryFormatter preferencesBinaryFormatter = new BinaryFormatter();
-                    Object o2 = preferencesBinaryFormatter.Deserialize(filePreferences);
-                    Preferences prefs = (Preferences)o2;
+                    Preferences prefs = (Preferences)preferencesBinaryFormatter.Deserialize(filePreferences);
 
                     specialPasteText.Text = prefs.QuickPaste;
                     replaceText.Text = prefs.Replace;
@@ -808,8 +807,7 @@ namespace WindowsApplication1
                 {
                     file = System.IO.File.OpenRead(m_fileData);
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
-                    Object o=binaryFormatter.Deserialize(file);
-                    cr = (ClipRing)o;
+                    cr = (ClipRing)binaryFormatter.Deserialize(file);
                     file.Close();
                 }
                 else
@@ -925,18 +923,14 @@ namespace WindowsApplication1
 
                 case Msgs.WM_HOTKEY:
                     // wParam holds the id of the hotkey that was pressed.
-                    IntPtr i = (IntPtr)m.WParam;
-
-                    switch (i.ToInt32())
+                    switch (m.WParam.ToInt32())
                     {
                         case moveUp:
-                            object o = cr.GetPreviousItemUnlessEndOfRing();
-                            DoSelect(o);
+                            DoSelect(cr.GetPreviousItemUnlessEndOfRing());
                             break;
 
                         case moveDown:
-                            object o2 = cr.GetNextItemUnlessEndOfRing();
-                            DoSelect(o2);
+                            DoSelect(cr.GetNextItemUnlessEndOfRing());
                             break;
 
                         case moveRight:
