@@ -15,7 +15,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
         internal override void OnShowControl(string message)
         {
             // ParentForm must implement IWizardForm, or this cast throws InvalidCastException.
-            IWizardForm wizForm = (IWizardForm)(object)this.ParentForm;
+            IWizardForm wizForm = (IWizardForm)this.ParentForm;
 
             wizForm.BackButtonEnabled = true;
             // With Next disabled, Back is the only way on, and it returns to the purchase
@@ -31,7 +31,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
 
         internal override void OnBackButtonClick()
         {
-            IWizardForm wizForm = (IWizardForm)(object)this.ParentForm;
+            IWizardForm wizForm = (IWizardForm)this.ParentForm;
             wizForm.ShowControl(PurchaseControlsTypes.PurchaseActivationKey);
         }
 

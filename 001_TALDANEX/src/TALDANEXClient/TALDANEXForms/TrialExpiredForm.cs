@@ -27,7 +27,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             upgradeLink.Text = TALDANEXInitializer.TALDANEXSettings.TrialExpiredForm_LinkTitle;
             // The link spans the whole label text and carries the page address as LinkData, which
             // the click handler reads back.
-            upgradeLink.Links.Add(0, upgradeLink.Text.Length, (object)TALDANEXInitializer.TALDANEXSettings.WebPageUrl);
+            upgradeLink.Links.Add(0, upgradeLink.Text.Length, TALDANEXInitializer.TALDANEXSettings.WebPageUrl);
         }
 
         private void upgradeLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -32,9 +32,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             try
             {
                 Logger.Log("UpgradeVersionHelper : DetectVersion : Beginning");
-                Serverprocessing spinstance = new Serverprocessing(new UpgradeVersionInfo());
-                
-                sp = spinstance;
+                sp = new Serverprocessing(new UpgradeVersionInfo());
                 // Handlers are attached before the asynchronous call starts so a quick completion
                 // or failure is not missed.
                 sp.ProcessingcompleteUpgradeVersion += new EventHandler<ProcessingCompletedEventUpgradeVersion>(UpgradeVersion_ProccessingComplete);
