@@ -67,15 +67,15 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
 
             // Payment and processing run on two separate threads started back to back; no ordering
             // between them is enforced here.
-            ThreadStart changeBarThreadStart = new ThreadStart(m_buynowhelper.Handlepayment);
-            Thread changeThread = new Thread(changeBarThreadStart);
+            ThreadStart paymentThreadStart = new ThreadStart(m_buynowhelper.Handlepayment);
+            Thread paymentThread = new Thread(paymentThreadStart);
 
-            changeThread.Start();
+            paymentThread.Start();
 
-            ThreadStart changeBarThreadStart2 = new ThreadStart(m_buynowhelper.Handleprocessing);
-            Thread changeThread2 = new Thread(changeBarThreadStart2);
+            ThreadStart processingThreadStart = new ThreadStart(m_buynowhelper.Handleprocessing);
+            Thread processingThread = new Thread(processingThreadStart);
 
-            changeThread2.Start();
+            processingThread.Start();
         }
         internal override void OnShowControl()
         {
@@ -150,8 +150,8 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             lblNote.Visible = false;
             progressTimer.Stop();
 
-            IWizardForm wizaParent = (IWizardForm)ParentForm;
-            wizaParent.ShowControl(PurchaseControlsTypes.PurchaseActivationFailed, failureInfo.Message);            
+            IWizardForm parentForm = (IWizardForm)ParentForm;
+            parentForm.ShowControl(PurchaseControlsTypes.PurchaseActivationFailed, failureInfo.Message);            
         }
 
         void SetFormBuyNowCommerceProcessingComplete(string message)
@@ -160,9 +160,9 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             lblNote.Visible = false;
             progressTimer.Stop();
 
-            IWizardForm wizaParent = (IWizardForm)ParentForm;
-            wizaParent.ShowControl(PurchaseControlsTypes.ProductActivated);
-            wizaParent.ShowFinishButton();
+            IWizardForm parentForm = (IWizardForm)ParentForm;
+            parentForm.ShowControl(PurchaseControlsTypes.ProductActivated);
+            parentForm.ShowFinishButton();
         }
         private void ProccessingComplete(object sender, ProcessingCompletedEvent e)
         {
