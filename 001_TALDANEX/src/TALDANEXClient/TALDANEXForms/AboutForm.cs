@@ -81,7 +81,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
             this.llWebPageUrl.TabStop = true;
             this.llWebPageUrl.Text = "[From TALDANEXSettings]";
             this.llWebPageUrl.TextAlign = System.Drawing.ContentAlignment.TopCenter;
-            this.llWebPageUrl.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.llWebPageUrl.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llWebPageUrl_LinkClicked);
             // 
             // splcTBsmall
             // 
@@ -271,7 +271,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
             llWebPageUrl.Text = TALDANEXInitializer.TALDANEXSettings.WebPageUrl;
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
+        private void llWebPageUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             if (llWebPageUrl.Text != null) {
                 // The link text itself is opened through the shell, so it must be a full URL.
                 System.Diagnostics.Process.Start(llWebPageUrl.Text);

@@ -52,7 +52,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             }
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void llWebPageUrl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // The link label's own text is used as the address, so the URL shown and the URL
             // opened always match. Any exception from Process.Start is not caught here.
@@ -126,7 +126,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             this.llWebPageUrl.TabStop = true;
             // Placeholder text only. ChangeComponent replaces it with TALDANEXSettings.WebPageUrl.
             this.llWebPageUrl.Text = "[From TALDANEXSettings]";
-            this.llWebPageUrl.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.llWebPageUrl.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llWebPageUrl_LinkClicked);
             // 
             // ProductActivated
             // 
