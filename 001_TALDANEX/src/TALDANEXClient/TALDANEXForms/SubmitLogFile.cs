@@ -25,8 +25,8 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
         ASCIIEncoding _enc = new ASCIIEncoding();
 
         /// <summary>
-        /// Chunk size. It must match the 32768 that the position steps back by each call. It only
-        /// shrinks on the final chunk, after which _fsPosition is 0 and no further call is made.
+        /// Chunk size, which the position steps back by on each call. It only shrinks on the final
+        /// chunk, after which _fsPosition is 0 and no further call is made.
         /// </summary>
         int _byteCount = 32768;
         private int _fsPosition;
@@ -110,7 +110,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
             if (File.Exists(_logfile)) {
                 try {
                     // Start at the back of the file!!!
-                    _fsPosition -= 32768; // This is the size of each block!!
+                    _fsPosition -= _byteCount;
 
                     // If there is less than 32768 bytes left in the file,
                     // we need to reset our _byteCount and have a positive _fsPosition
