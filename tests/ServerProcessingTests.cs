@@ -114,7 +114,13 @@ namespace ProductiveClip.Tests
                 text.Append("line " + line + " of the log\r\n");
             File.WriteAllText(logFile, text.ToString());
 
+            // The dialog is shown only after the stand-in has the first chunk, so its reply can come
+            // before the window does.
+            string index = Path.Combine(m_host.ServerData, "logs", "index.txt");
+            int before = File.Exists(index) ? File.ReadAllLines(index).Length : 0;
             SubmitLogFile form = new SubmitLogFile(logFile);
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(index) && File.ReadAllLines(index).Length > before, 10000));
+            Thread.Sleep(500);
             form.Show();
             Button finish = (Button)form.Controls.Find("btnCancel", true)[0];
             Assert.True(HostFixture.PumpUntil(() => finish.Text == "Finish"));

@@ -37,6 +37,9 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
             _logfile = logFile;
             InitializeComponent();
             ChangeComponent();
+            // The window handle is made before the first chunk goes out, so a reply or failure that
+            // comes before the dialog is shown can still be invoked on this form.
+            CreateHandle();
 
             //First ensure the file does exist
             string message;
@@ -228,7 +231,7 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms {
             // are dropped.
             if (_formDisposed == false) {
                 MarshallThisFuncStringInt marshallDelegate = new MarshallThisFuncStringInt(SetSubmitLogFileProcessingComplete);
-                // Invoke needs a window handle, so results are dropped until one exists.
+                // Invoke needs the window handle, which the constructor creates.
                 if (e.FormReference.IsHandleCreated)
                     e.FormReference.Invoke(marshallDelegate, new object[] { e.Message, e.Result }); 
             }
