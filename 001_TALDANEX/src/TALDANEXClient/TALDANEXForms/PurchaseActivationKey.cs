@@ -65,15 +65,16 @@ namespace TALDANEX.TALDANEXClient.TALDANEXForms
             m_buynowhelper.RequestedLicenseLevel = licensePrice.LicenseLevel;
             m_buynowhelper.RequestedLicenseLevelPrice = licensePrice.LicenseLevelPrice.ToString();
 
-            // Payment and processing run on two separate threads started back to back; no ordering
-            // between them is enforced here.
+            // Payment and processing run on two separate threads. The processing thread waits for
+            // the payment thread, which makes the invoice that it polls with and may itself wait on
+            // the server, so the wizard's window stays free.
             ThreadStart paymentThreadStart = new ThreadStart(m_buynowhelper.Handlepayment);
             Thread paymentThread = new Thread(paymentThreadStart);
 
             paymentThread.Start();
 
             ThreadStart processingThreadStart = new ThreadStart(m_buynowhelper.Handleprocessing);
-            Thread processingThread = new Thread(processingThreadStart);
+            Thread processingThread = new Thread(delegate () { paymentThread.Join(); processingThreadStart(); });
 
             processingThread.Start();
         }

@@ -11,6 +11,7 @@ namespace TALDANEX.TALDANEXClient.UIHelper
         private string _requestedLicenseLevelPrice;
         private string _requestedLicenseLevel;
         private string m_strInvoice;
+        private bool m_fCancelled;
 
         private EventHandler<ProcessingCompletedEvent> _processingComplete;
         /// <summary>
@@ -85,7 +86,13 @@ namespace TALDANEX.TALDANEXClient.UIHelper
             // False marks a purchase polled by its generated invoice. HandleProcessingInvoice
             // passes true for an invoice the user supplies.
             BuyNowInfo info = new BuyNowInfo(_requestedLicenseLevel, m_guidInvoice.ToString(), form, false);
-            serverProcessing = new Serverprocessing(info);
+            // A cancel that came while the payment step ran stops the poll before it starts.
+            lock (this)
+            {
+                if (m_fCancelled)
+                    return;
+                serverProcessing = new Serverprocessing(info);
+            }
             // Both handlers are attached before HandleBuyNow, so a result raised during that call
             // still reaches the helper's subscribers.
             serverProcessing.Processingcomplete += new EventHandler<ProcessingCompletedEvent>(SignalProcessingComplete);
@@ -135,7 +142,9 @@ namespace TALDANEX.TALDANEXClient.UIHelper
         {
             Logger.Log("BuyNowHelper : Cancelprocessing : Beginning");
 
-            // This does nothing if no processing has been started.
+            // Before processing has started, this only keeps Handleprocessing from starting it.
+            lock (this)
+                m_fCancelled = true;
             if (serverProcessing != null)
             {
                 Logger.Log("BuyNowHelper : Cancelprocessing : serverProcessing.Cancelprocessing");
