@@ -128,7 +128,7 @@ namespace ProductiveClip.Tests
             form.Close();
 
             // The chunks arrive from the end of the file backwards, so the last one holds its start.
-            string[] lines = File.ReadAllLines(Path.Combine(m_host.ServerData, "logs", "index.txt"));
+            string[] lines = File.ReadAllLines(index);
             string logID = lines.Last().Split(' ')[1];
             string uploaded = string.Concat(lines.Where(l => l.Split(' ')[1] == logID).Reverse()
                 .Select(l => File.ReadAllText(Path.Combine(m_host.ServerData, "logs", logID.Replace("=", "-") + "-chunk-" + l.Split(' ')[0] + ".txt"))));
